@@ -251,6 +251,7 @@ public class Window_Bag : WindowBase
         if (m_SelectedItem != null)
         {
             m_SelectedItem.UnSelect();
+            m_SelectedItem = null;
         }
         // Clear is expected to remove the first slot each pass; if it did not, this loop would
         // never end.

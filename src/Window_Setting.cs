@@ -1,0 +1,4 @@
+//设置窗口
+public class Window_Setting : WindowBase
+{
+}
