@@ -367,7 +367,7 @@ public class GameTests : IDisposable
         Assert.Same(slot, bag.GetItem("Hammer"));
         Run("click Window_Bag DeleteItem Hammer");
         Assert.False(bag.HasItem("Hammer"));
-        Run("click Window_Bag GetItem Key", "click Window_Bag GetItem Box", "press Key", "release", "click GameManager StartMission 1");
+        Run("click Window_Bag GetItem Box", "click Window_Bag GetItem Key", "press Key", "release", "click GameManager StartMission 1");
         Assert.Empty(bag.m_BusyItems);
         Run("click Window_Bag GetItem Key", "press Key", "release");
         Assert.True(Selected("Key"));
