@@ -41,7 +41,7 @@ namespace UnityEngine
         /// <summary>
         /// Calls a message method (public or private) if the object has one, as Unity does.
         /// </summary>
-        public static void Send(object target, string method, params object[] args)
+        private static void Send(object target, string method, params object[] args)
         {
             var key = (target.GetType(), method);
             if (!s_Methods.TryGetValue(key, out var info))
