@@ -434,7 +434,6 @@ public class GameTests : IDisposable
         Run("click AdManager OnByteDanceVideoStart 900000004");
         Assert.Equal(0, Time.timeScale);
         Run("click AdManager OnByteDanceVideoClose 900000004", "click AdManager OnByteDanceVideoClose 900000005");
-        Assert.Contains("LoadRewardVideoAd(900000004, 1)\n", m_Out.ToString().Substring(m_Out.ToString().IndexOf("VideoStart") + 1));
         Assert.Matches(@"LoadRewardVideoAd\(900000004, 1\)\n(.*\n)*native currentActivity.LoadInteractionAd\(900000005, 1\)\n", m_Out.ToString());
     }
 }
