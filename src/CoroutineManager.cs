@@ -80,13 +80,13 @@ public class CoroutineManager : MonoBehaviour
     private IEnumerator DelayFrameCoroutine(Action callBack, string key)
     {
         yield return null;
-        callBack();
-        // The key is removed after the callback runs. If the callback registers the same key
-        // again, that new entry is removed here.
+        // The key is removed before the callback runs, so an entry that the callback registers
+        // with the same key stays cancellable.
         if (!string.IsNullOrEmpty(key))
         {
             m_CoroutineDic.Remove(key);
         }
+        callBack();
     }
 
     private IEnumerator DelayTimeCoroutine(float delayTime, Action callBack, string key)
@@ -94,35 +94,35 @@ public class CoroutineManager : MonoBehaviour
         // Uses scaled time, so it stalls while Time.timeScale is 0. This includes the ad retries
         // started while the game is paused. DelayRealTime does not stall.
         yield return new WaitForSeconds(delayTime);
-        callBack();
         if (!string.IsNullOrEmpty(key))
         {
             m_CoroutineDic.Remove(key);
         }
+        callBack();
     }
 
     private IEnumerator DelayRealTimeCoroutine(float delayTime, Action callBack, string key)
     {
         yield return new WaitForSecondsRealtime(delayTime);
-        callBack();
         if (!string.IsNullOrEmpty(key))
         {
             m_CoroutineDic.Remove(key);
         }
+        callBack();
     }
 
     private IEnumerator RepeatCoroutine(float interval, int times, Action callBack, string key)
     {
-        // With times of 0 or less the callback never runs and only the key is cleared after the
-        // loop.
+        // The key is cleared before the last callback, as in the delays. With times of 0 or less
+        // the callback never runs and the key stays with the finished coroutine.
         for (int i = 0; i < times; i++)
         {
             yield return new WaitForSeconds(interval);
+            if (i == times - 1 && !string.IsNullOrEmpty(key))
+            {
+                m_CoroutineDic.Remove(key);
+            }
             callBack();
-        }
-        if (!string.IsNullOrEmpty(key))
-        {
-            m_CoroutineDic.Remove(key);
         }
     }
 }

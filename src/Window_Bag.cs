@@ -250,6 +250,12 @@ public class Window_Bag : WindowBase
     {
         if (m_SelectedItem != null)
         {
+            // A drag is ended first, as in DeleteItem, so the hidden slot and its floating image
+            // are not left to a later release.
+            if (m_IsDragItemNow)
+            {
+                DragEnd();
+            }
             m_SelectedItem.UnSelect();
             m_SelectedItem = null;
         }
@@ -340,6 +346,10 @@ public class Window_Bag : WindowBase
     {
         if (m_SelectedItem != null && ItemName.Equals(m_SelectedItem.m_Info.m_ItemName))
         {
+            if (m_IsDragItemNow)
+            {
+                DragEnd();
+            }
             m_SelectedItem.UnSelect();
             m_SelectedItem = null;
         }

@@ -353,6 +353,13 @@ public class GameTests : IDisposable
         Assert.True(slot.gameObject.activeSelf && Selected("Key"));
         Run("click Window_Bag GetItem Box", "press Box", "frame 20", "click Window_Bag DeleteItem Box");
         Assert.False(bag.m_IsDragItemNow || bag.HasItem("Box"));
+        // A new level, or the way back with the dragged item's pop open, ends the drag and frees each slot once.
+        var box = bag.GetItem("Box");
+        Run("press Box", "frame 20", "click GameManager StartMission 1", "release");
+        Assert.False(bag.m_IsDragItemNow || box.gameObject.activeSelf);
+        Run("click Window_Bag GetItem Box", "press Box", "release", "press Box", "frame 20", "click GameManager BackToStart", "release");
+        Assert.False(bag.m_IsDragItemNow || box.gameObject.activeSelf);
+        Assert.Equal(2, bag.m_FreeItems.Count);
     }
 
     [Fact]
@@ -395,6 +402,19 @@ public class GameTests : IDisposable
         scheduler.Remove("gone");
         Run("frame 40");
         Assert.Equal(new[] { "frame", "real", "game", "repeat", "repeat", "repeat", "second" }, log);
+        // A callback that schedules itself again under its key can still be stopped by that key.
+        var schedules = new Action<Action>[] { a => scheduler.DelayFrame(a, "retry"), a => scheduler.DelayTime(1, a, "retry"), a => scheduler.DelayRealTime(1, a, "retry"), a => scheduler.Repeat(1, 1, a, "retry") };
+        foreach (var schedule in schedules)
+        {
+            Action retry = null;
+            retry = () => { log.Add("retry"); schedule(retry); };
+            schedule(retry);
+            Run("frame 31");
+            int count = log.Count;
+            scheduler.Remove("retry");
+            Run("frame 40");
+            Assert.Equal(count, log.Count);
+        }
     }
 
     [Fact]
