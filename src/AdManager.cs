@@ -263,8 +263,8 @@ public class AdManager : MonoBehaviour
                             {
                                 return;
                             }
-                            Window_Pause pasue = WindowManager.Instance.GetWindow<Window_Pause>(WindowName.Window_Pause);
-                            if (pasue != null && pasue.gameObject.activeInHierarchy)
+                            Window_Pause pause = WindowManager.Instance.GetWindow<Window_Pause>(WindowName.Window_Pause);
+                            if (pause != null && pause.gameObject.activeInHierarchy)
                             {
                                 return;
                             }
