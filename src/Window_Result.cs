@@ -269,10 +269,10 @@ public class Window_Result : WindowBase
         }
         else
         {
-            var close = WindowManager.Instance.OpenWindow<Window_CW>(WindowName.Window_CW);
-            close.ShowWatchAd();
+            var window = WindowManager.Instance.OpenWindow<Window_CW>(WindowName.Window_CW);
+            window.ShowWatchAd();
             // Set after ShowWatchAd, which clears callbacks; it restores the banner hidden above.
-            close.m_CancelCallback = () =>
+            window.m_CancelCallback = () =>
             {
                 AdManager.Instance.ShowBannerMed1();
             };
